@@ -1,0 +1,110 @@
+using System;
+using System.Windows.Forms;
+using QuaviLor.Email.Core;
+using QuaviLor.Email.Pop3;
+
+namespace QuaviLor.Email.Interop
+{
+	public delegate void AfterRetrieveHandler();
+	
+
+	public class ReceiveMail
+	{
+		
+		// Gets the number of messages that are waiting for a given user.
+
+		public static int GetMessageCount(string Username, string Password, string Server, string Port)
+		{
+			POPClient POP3 = new POPClient();
+			
+			try
+			{
+				POP3.Connect(Server, Convert.ToInt32(Port));
+				POP3.Authenticate(Username, Password);
+			}
+			catch (Exception)
+			{
+				// -1 means the connection or login failed, which keeps it apart from a real count
+				// of zero.
+				return -1;
+			}
+			int item = POP3.GetMessageCount();
+			POP3.Disconnect();
+
+			return item;
+		}
+
+		// Retrieves all available mail
+		// Parameter: DeleteOnReceive determines if mail should be deleted from server
+
+		public static MailFolder RetrieveMail(string AcctName, string Username, string Password, string Host, string Port, bool DeleteOnReceive)
+		{
+				
+			POPClient POP3 = new POPClient();
+
+			try
+			{
+				POP3.Connect(Host, Convert.ToInt32(Port));
+                           }
+			catch (Exception)
+			{
+				MessageBox.Show("An error occurred connecting to the mail server. Apex cannot download your mail on " + AcctName + ".",
+				"Connection Error", 
+				MessageBoxButtons.OK, 
+				MessageBoxIcon.Error);
+				// A null folder means nothing was downloaded. Callers have to check for null
+				// before they use the result.
+				return null;
+			}
+
+			try
+			{
+				POP3.Authenticate(Username, Password);
+			}
+			catch (Exception)
+			{
+				MessageBox.Show("An error occurred authenticating you to the mail server. Check that your username and password for " + AcctName + " are spelled properly.",
+				"Authentication Error", 
+				MessageBoxButtons.OK, 
+				MessageBoxIcon.Error);
+				return null;
+			}
+			
+			int EmailGrabber;
+			MailMessage messages;
+			MailFolder inbox = new MailFolder();
+
+			int messageCount = POP3.GetMessageCount();
+			// POP3 message numbers start at 1, so the loop runs from 1 up to and including the
+			// count.
+			for (EmailGrabber = 1; EmailGrabber <= messageCount; EmailGrabber++)
+			{
+				messages = POP3.GetMessage(EmailGrabber);
+				if (messages != null)
+				{
+					// Each stored message is tagged with the Inbox folder and with the account it
+					// came from.
+					messages.AddFolder("Inbox");
+					messages.ReceivedBy = AcctName;
+					inbox.AddMailMessage(messages);
+				}
+				else
+				{
+					MessageBox.Show("Message number " + EmailGrabber + " was not delivered by the POP3 server because it has no content.",
+					"Message delivery failed", 
+					MessageBoxButtons.OK, 
+					MessageBoxIcon.Information);
+				}
+			}
+            // Deletion runs only after every message index has been requested, so a message that
+            // came back null is deleted along with the ones that were stored.
+            if(DeleteOnReceive) POP3.DeleteAllMessages();
+            
+            
+			POP3.Disconnect();
+			
+            return inbox;
+		}
+
+	}
+}
