@@ -43,12 +43,9 @@ namespace QuaviLor.Email.Pop3
 			return string.IsNullOrWhiteSpace(RawMessage) ? null : new MailMessage(RawMessage);
 		}
 
-		public void DeleteAllMessages()
+		public void DeleteMessage(int Number)
 		{
-			for (int Number = GetMessageCount(); Number > 0; Number--)
-			{
-				SendCommand("DELE " + Number);
-			}
+			SendCommand("DELE " + Number);
 		}
 
 		public void Disconnect()

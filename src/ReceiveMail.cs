@@ -87,6 +87,7 @@ namespace QuaviLor.Email.Interop
 					messages.AddFolder("Inbox");
 					messages.ReceivedBy = AcctName;
 					inbox.AddMailMessage(messages);
+					if(DeleteOnReceive) POP3.DeleteMessage(EmailGrabber);
 				}
 				else
 				{
@@ -96,9 +97,6 @@ namespace QuaviLor.Email.Interop
 					MessageBoxIcon.Information);
 				}
 			}
-            // Deletion runs only after every message index has been requested, so a message that
-            // came back null is deleted along with the ones that were stored.
-            if(DeleteOnReceive) POP3.DeleteAllMessages();
             
             
 			POP3.Disconnect();
