@@ -70,16 +70,16 @@ namespace QuaviLor.Email.Interop
 				return null;
 			}
 			
-			int EmailGrabber;
+			int messageNumber;
 			MailMessage messages;
 			MailFolder inbox = new MailFolder();
 
 			int messageCount = POP3.GetMessageCount();
 			// POP3 message numbers start at 1, so the loop runs from 1 up to and including the
 			// count.
-			for (EmailGrabber = 1; EmailGrabber <= messageCount; EmailGrabber++)
+			for (messageNumber = 1; messageNumber <= messageCount; messageNumber++)
 			{
-				messages = POP3.GetMessage(EmailGrabber);
+				messages = POP3.GetMessage(messageNumber);
 				if (messages != null)
 				{
 					// Each stored message is tagged with the Inbox folder and with the account it
@@ -87,11 +87,11 @@ namespace QuaviLor.Email.Interop
 					messages.AddFolder("Inbox");
 					messages.ReceivedBy = AcctName;
 					inbox.AddMailMessage(messages);
-					if(DeleteOnReceive) POP3.DeleteMessage(EmailGrabber);
+					if(DeleteOnReceive) POP3.DeleteMessage(messageNumber);
 				}
 				else
 				{
-					MessageBox.Show("Message number " + EmailGrabber + " was not delivered by the POP3 server because it has no content.",
+					MessageBox.Show("Message number " + messageNumber + " was not delivered by the POP3 server because it has no content.",
 					"Message delivery failed", 
 					MessageBoxButtons.OK, 
 					MessageBoxIcon.Information);
