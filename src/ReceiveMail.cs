@@ -71,7 +71,7 @@ namespace QuaviLor.Email.Interop
 			}
 			
 			int messageNumber;
-			MailMessage messages;
+			MailMessage message;
 			MailFolder inbox = new MailFolder();
 
 			int messageCount = POP3.GetMessageCount();
@@ -79,14 +79,14 @@ namespace QuaviLor.Email.Interop
 			// count.
 			for (messageNumber = 1; messageNumber <= messageCount; messageNumber++)
 			{
-				messages = POP3.GetMessage(messageNumber);
-				if (messages != null)
+				message = POP3.GetMessage(messageNumber);
+				if (message != null)
 				{
 					// Each stored message is tagged with the Inbox folder and with the account it
 					// came from.
-					messages.AddFolder("Inbox");
-					messages.ReceivedBy = AcctName;
-					inbox.AddMailMessage(messages);
+					message.AddFolder("Inbox");
+					message.ReceivedBy = AcctName;
+					inbox.AddMailMessage(message);
 					if(DeleteOnReceive) POP3.DeleteMessage(messageNumber);
 				}
 				else
