@@ -28,10 +28,10 @@ namespace QuaviLor.Email.Interop
 				// of zero.
 				return -1;
 			}
-			int item = POP3.GetMessageCount();
+			int messageCount = POP3.GetMessageCount();
 			POP3.Disconnect();
 
-			return item;
+			return messageCount;
 		}
 
 		// Retrieves all available mail
